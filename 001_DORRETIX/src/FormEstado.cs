@@ -144,9 +144,8 @@ namespace DORRETIX
 				// matching row i of m_estado.
 				listView.Items[i].Remove();
 				listView.Items.Insert(i, m_estado[i, 0]);
-				// Only a "Cerrado" row gets its detail columns; any other state leaves just the
-				// COM name.
-				if(m_estado[i, 1] == "Cerrado")
+				// A closed row shows just the COM name; any other state gets its detail columns.
+				if(m_estado[i, 1] != "Cerrado")
 				{
 					listView.Items[i].SubItems.Add(m_estado[i, 2]);
 					listView.Items[i].SubItems.Add(m_estado[i, 3]);

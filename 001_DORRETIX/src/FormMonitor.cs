@@ -369,11 +369,6 @@ namespace DORRETIX
 			if(v_filtro[i_com-1] && isCapturar)
 			{
 				InsertarTexto(i_com, mensaje);
-				if(isAutoScroll)
-				{
-					richTextASCII.myScrollToCaret();
-					richTextHEX.myScrollToCaret();
-				}
 			}
 		}
 
@@ -734,8 +729,16 @@ namespace DORRETIX
 			richTextASCII.myAppendText(texto);
 			lock(buffer_HEX)
 			{
+				texto = buffer_HEX;
 				buffer_HEX = "";
 		}
+			richTextHEX.myAppendText(texto);
+			// Scrolled here rather than in AddMensaje, which may run on a socket thread.
+			if(isAutoScroll)
+			{
+				richTextASCII.myScrollToCaret();
+				richTextHEX.myScrollToCaret();
+			}
 		}
 
 	}

@@ -35,6 +35,15 @@ namespace DORRETIX
 		private cConexion[] v_conexion = new cConexion[256];
 		private cPropiedades[] v_propiedades = new cPropiedades[256];
 
+		[STAThread]
+		static void Main()
+		{
+			// The tray icon lives as long as cPrincipal, which is kept until Salir ends the loop.
+			cPrincipal principal = new cPrincipal();
+			Application.Run();
+			GC.KeepAlive(principal);
+		}
+
 		public cPrincipal()
 		{
 			// Startup order matters: the starting icon shows first, then saved settings are
@@ -230,6 +239,8 @@ namespace DORRETIX
 			contextMenu.MenuItems.Add(1,			new MenuItem("Estado...",        new EventHandler(OnEstado_Click)));
 			contextMenu.MenuItems.Add(2,			new MenuItem("-"));
 			contextMenu.MenuItems.Add(3,			new MenuItem("Ayuda...", new EventHandler(OnAyuda_Click)));
+			contextMenu.MenuItems.Add(MONITOREAR,	new MenuItem("Monitorear...",    new EventHandler(OnMonitorear_Click)));
+			contextMenu.MenuItems.Add(SALIR,		new MenuItem("Salir",            new EventHandler(OnSalir_Click)));
 			_notifiIcon.ContextMenu = contextMenu;
 		}
 
@@ -277,6 +288,25 @@ namespace DORRETIX
 				formEstado.InicializarMatriz(activos);
 				formEstado.Show();
 			}
+		}
+
+		private void OnMonitorear_Click(Object sender, EventArgs e)
+		{
+			// The field is set once the window has loaded, since AddMensaje needs its filter.
+			if(formMonitor == null)
+			{
+				FormMonitor monitor = new FormMonitor();
+				monitor.OnMonitorClosing += new EventHandler(formMonitor_OnClosing);
+				monitor.OnCOMsAsking += new EventHandler(formMonitor_OnCOMsAsking);
+				monitor.Load += new EventHandler(formMonitor_Load);
+				monitor.Show();
+			}
+		}
+
+		private void OnSalir_Click(Object sender, EventArgs e)
+		{
+			_notifiIcon.Visible = false;
+			Application.Exit();
 		}
 
 		private void OnAyuda_Click(Object sender, EventArgs e)	{ System.Diagnostics.Process.Start(Application.StartupPath + "\\Ayuda\\AyudaDorretix.chm"); }
@@ -329,6 +359,7 @@ namespace DORRETIX
 			formEstado.CambiarEstado(e.State);
 		}
 
+		private void formMonitor_Load(object sender, EventArgs e) {formMonitor = (FormMonitor)sender;}
 		private void formMonitor_OnClosing(object sender, EventArgs e) {formMonitor = null;}
 		private void formMonitor_OnCOMsAsking(object sender, EventArgs e)
 		{

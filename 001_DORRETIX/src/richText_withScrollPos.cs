@@ -57,6 +57,26 @@ namespace DORRETIX
 			set {this.numLines = value;}
 		}
 		
+		// GetScrollPos
+		public POINT GetScrollPos()
+		{
+			IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(POINT)));
+			Marshal.StructureToPtr(new POINT(), ptr, false);
+			SendMessage(this.Handle, EM_GETSCROLLPOS, 0, ptr);
+			POINT pos = (POINT)Marshal.PtrToStructure(ptr, typeof(POINT));
+			Marshal.FreeHGlobal(ptr);
+			return pos;
+		}
+
+		// SetScrollPos
+		public void SetScrollPos(POINT pos)
+		{
+			IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(POINT)));
+			Marshal.StructureToPtr(pos, ptr, false);
+			SendMessage(this.Handle, EM_SETSCROLLPOS, 0, ptr);
+			Marshal.FreeHGlobal(ptr);
+		}
+
 		// ScrollToCaret
 		public void myScrollToCaret()
 		{

@@ -300,7 +300,6 @@ namespace VSPortLib
     /// OnBaudRate method on the events interface declares.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnBaudRateEventHandler([System.Runtime.InteropServices.InAttribute()] int Baudrate);
     
     /// <summary>
@@ -308,7 +307,6 @@ namespace VSPortLib
     /// events interface. It mirrors the argument of SetBreak.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnBreakEventHandler([System.Runtime.InteropServices.InAttribute()] bool bBreak);
     
     /// <summary>
@@ -316,7 +314,6 @@ namespace VSPortLib
     /// events interface.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnDTREventHandler([System.Runtime.InteropServices.InAttribute()] bool Dtr);
     
     /// <summary>
@@ -325,7 +322,6 @@ namespace VSPortLib
     /// rather than compare the whole value.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnEventEventHandler([System.Runtime.InteropServices.InAttribute()] int EvtMask);
     
     /// <summary>
@@ -334,7 +330,6 @@ namespace VSPortLib
     /// compile but give each handler the wrong values.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnHandflowEventHandler(
                 [System.Runtime.InteropServices.InAttribute()] int ControlHandShake, 
                 [System.Runtime.InteropServices.InAttribute()] int FlowReplace, 
@@ -347,7 +342,6 @@ namespace VSPortLib
     /// declarations together.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnLineControlEventHandler(
                 [System.Runtime.InteropServices.InAttribute()] int StopBits, 
                 [System.Runtime.InteropServices.InAttribute()] int Parity, 
@@ -358,7 +352,6 @@ namespace VSPortLib
     /// both opening and closing and must branch on its value.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnOpenCloseEventHandler([System.Runtime.InteropServices.InAttribute()] bool Opened);
     
     /// <summary>
@@ -367,7 +360,6 @@ namespace VSPortLib
     /// break the match with that method.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnRINGEventHandler();
     
     /// <summary>
@@ -375,7 +367,6 @@ namespace VSPortLib
     /// events interface.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnRTSEventHandler([System.Runtime.InteropServices.InAttribute()] bool Rts);
     
     /// <summary>
@@ -383,7 +374,6 @@ namespace VSPortLib
     /// It can be used to size a later Read, ReadArray or ReadStr call on the same object.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnRxCharEventHandler([System.Runtime.InteropServices.InAttribute()] int Count);
     
     /// <summary>
@@ -393,7 +383,6 @@ namespace VSPortLib
     /// interface method and must stay in step with it.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnSpecialCharsEventHandler(
                 [System.Runtime.InteropServices.InAttribute()] int EofChar, 
                 [System.Runtime.InteropServices.InAttribute()] int ErrorChar, 
@@ -411,7 +400,6 @@ namespace VSPortLib
     /// to handlers by that shape.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _IVSPortAxEvents_OnTimeoutsEventHandler(
                 [System.Runtime.InteropServices.InAttribute()] int ReadIntervalTimeout, 
                 [System.Runtime.InteropServices.InAttribute()] int ReadTotalTimeoutMultiplier, 
