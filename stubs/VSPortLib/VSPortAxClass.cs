@@ -49,7 +49,7 @@ namespace VSPortLib
 		public event _IVSPortAxEvents_OnBaudRateEventHandler OnBaudRate;
 		public event _IVSPortAxEvents_OnBreakEventHandler OnBreak;
 
-		public static int PuertoBase
+		private static int PuertoBase
 		{
 			get
 			{
