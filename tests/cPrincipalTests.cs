@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -132,6 +133,12 @@ namespace DORRETIX.Tests
 			DateTime fin = DateTime.Now.AddSeconds(1);
 			Ayudantes.Esperar(() => DateTime.Now > fin);
 			Assert.DoesNotContain("oculto", ascii.Text);
+
+			// Messages logged by several threads at once all reach the view
+			Thread[] hilos = new Thread[4];
+			for(int h = 0; h < hilos.Length; h++) (hilos[h] = new Thread(() => { for(int i = 0; i < 500; i++) monitor.AddMensaje(14, "simultaneo"); })).Start();
+			foreach(Thread hilo in hilos) hilo.Join();
+			Assert.True(Ayudantes.Esperar(() => ascii.Text.Split(new[] {"simultaneo"}, StringSplitOptions.None).Length == 2001));
 			aplicacion.Close();
 		}
 

@@ -424,20 +424,22 @@ namespace DORRETIX
 		{	this.OnPropChanged(1);	}
 
 		/// <summary>
-		/// Setting Text again raises this handler once more, so the box is trimmed one character at
-		/// a time until it parses or is empty. For example, 65536 overflows UInt16 (max 65535) and
-		/// is cut to 6553, which is then reported.
+		/// Setting Text again raises this handler once more. Characters that are not digits are
+		/// removed wherever they stand; a number that overflows is trimmed one character at a time
+		/// until it parses or is empty. For example, 65536 overflows UInt16 (max 65535) and is cut
+		/// to 6553, which is then reported. Zero is refused with a message and not reported.
 		/// </summary>
 		private void textBoxPuerto_TextChanged(object sender, System.EventArgs e)
 		{	
 			try
 			{
 				uint puerto=Convert.ToUInt16(this.textBoxPuerto.Text,10);
-				this.OnPropChanged(2);
+				if(puerto==0) MessageBox.Show(MessageBoxTexts.PUERTO_FUERA_DE_RANGO, MessageBoxTexts.ERROR);
+				else this.OnPropChanged(2);
 			}
 			catch (FormatException ) 
 			{	MessageBox.Show("Caracter no validos como numero de puerto(1-65536)", "ERROR"); 
-				this.textBoxPuerto.Text=this.textBoxPuerto.Text.Substring(0,this.textBoxPuerto.Text.Length-1);
+				this.textBoxPuerto.Text=System.Text.RegularExpressions.Regex.Replace(this.textBoxPuerto.Text,"[^0-9]","");
 			}
 			catch (OverflowException ) 
 			{	MessageBox.Show("El puerto debe estar entre 1 y 65535", "ERROR"); 

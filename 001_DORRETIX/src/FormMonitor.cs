@@ -22,6 +22,7 @@ namespace DORRETIX
 		private bool isCapturar, isAutoScroll, isMostrarHEX; // flags
 		private string buffer_ASCII="";
 		private string buffer_HEX="";	// buffer para ir guardando antes de ir mostrando en pantalla
+		private object bloqueo = new object();	// protege buffer_ASCII y buffer_HEX
 
 		//////////////////////////////////////////////////////////
 		// Elementos Gráficos
@@ -451,7 +452,8 @@ namespace DORRETIX
 			byte[] b;
 			// Time of day in the current culture's long time pattern plus milliseconds padded to
 			// three digits, so 45 ms becomes ".045".
-			string temp_fecha = System.DateTime.Now.ToString("T") + "." + String.Format("{0:000}" ,System.DateTime.Now.Millisecond);
+			System.DateTime ahora = System.DateTime.Now;
+			string temp_fecha = ahora.ToString("T") + "." + String.Format("{0:000}" ,ahora.Millisecond);
 			string temp_com = "COM" + Convert.ToString(i_com, 10);
 			// Pads the port name to six characters so columns line up: "COM3" becomes "COM3  " and
 			// "COM12" becomes "COM12 ".
@@ -482,11 +484,11 @@ namespace DORRETIX
 						// repeats the "<< " or ">> " prefix.
 						if (i>MAX_CARACTERES_X_LINEA*i_maxcaract)
 						{
-							lock(buffer_ASCII)
+							lock(bloqueo)
 							{
 								buffer_ASCII += temp_fecha + "\t" + temp_com + ":  " + texto_ASCII + "\n";
 							}
-							lock(buffer_HEX)
+							lock(bloqueo)
 							{
 								buffer_HEX += temp_fecha + "\t" + temp_com + ":  " + texto_HEX + "\n";
 							}
@@ -510,11 +512,11 @@ namespace DORRETIX
 						}
 					}
 				}
-				lock(buffer_ASCII)
+				lock(bloqueo)
 				{
 					buffer_ASCII += temp_fecha + "\t" + temp_com + ":  " + texto_ASCII + "\n";
 				}
-				lock(buffer_HEX)
+				lock(bloqueo)
 				{
 					buffer_HEX += temp_fecha + "\t" + temp_com + ":  " + texto_HEX + "\n";
 				}
@@ -721,13 +723,13 @@ namespace DORRETIX
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
 			string texto="";
-			lock(buffer_ASCII)
+			lock(bloqueo)
 			{
 				texto = buffer_ASCII;
 				buffer_ASCII = "";
 			}
 			richTextASCII.myAppendText(texto);
-			lock(buffer_HEX)
+			lock(bloqueo)
 			{
 				texto = buffer_HEX;
 				buffer_HEX = "";
