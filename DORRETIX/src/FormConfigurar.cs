@@ -421,7 +421,7 @@ namespace DORRETIX
 		{	this.OnComChanged();	}
 
 		private void textBoxHost_TextChanged(object sender, System.EventArgs e)
-		{	this.OnPropChanged(1);	}
+		{	this.OnPropChanged(PropertyKeys.DIRHOST);	}
 
 		/// <summary>
 		/// Setting Text again raises this handler once more. Characters that are not digits are
@@ -435,7 +435,7 @@ namespace DORRETIX
 			{
 				uint puerto=Convert.ToUInt16(this.textBoxPuerto.Text,10);
 				if(puerto==0) MessageBox.Show(MessageBoxTexts.PUERTO_FUERA_DE_RANGO, MessageBoxTexts.ERROR);
-				else this.OnPropChanged(2);
+				else this.OnPropChanged(PropertyKeys.PUERTO);
 			}
 			catch (FormatException ) 
 			{	MessageBox.Show("Caracter no validos como numero de puerto(1-65536)", "ERROR"); 
@@ -453,19 +453,19 @@ namespace DORRETIX
 		}
 
 		private void checkRecuperar_CheckedChanged(object sender, System.EventArgs e)
-		{	this.OnPropChanged(3);}
+		{	this.OnPropChanged(PropertyKeys.RECUPERAR);}
 
 		private void comboDSR_SelectedIndexChanged(object sender, System.EventArgs e)
-		{	this.OnPropChanged(5);	}
+		{	this.OnPropChanged(PropertyKeys.DSR);	}
 
 		private void comboDCD_SelectedIndexChanged(object sender, System.EventArgs e)
-		{	this.OnPropChanged(4); }
+		{	this.OnPropChanged(PropertyKeys.DCD); }
 
 		private void checkDatos_CheckedChanged(object sender, System.EventArgs e)
-		{	this.OnPropChanged(6);	}
+		{	this.OnPropChanged(PropertyKeys.DATOS);	}
 
 		private void checkStrickBaudRate_CheckedChanged(object sender, System.EventArgs e)
-		{	this.OnPropChanged(7); }
+		{	this.OnPropChanged(PropertyKeys.STRICTBAUD); }
 
 		private void buttonAgregar_Click(object sender, System.EventArgs e)
 		{	this.FormAgregarCOMs=new FormAgregarComs();
@@ -535,7 +535,7 @@ namespace DORRETIX
 		{
 			cConfEventArgs datos=new cConfEventArgs();
 			// Cambio 0 marks a port change, and only Com is filled.
-			datos.Cambio=0;
+			datos.Cambio=PropertyKeys.COM;
 			datos.Propiedades.Com=listCom.SelectedItem.ToString();
 			if (OnComChanging!=null) OnComChanging(this, datos);
 		}
@@ -556,30 +556,30 @@ namespace DORRETIX
 			datos.Propiedades.Com=listCom.SelectedItem.ToString();
 			switch (cambio)
 			{
-				case 1 :	//HOST
+				case PropertyKeys.DIRHOST :
 					datos.Propiedades.DirHost =this.textBoxHost.Text;
 					break;
-				case 2 :	//PUERTO
+				case PropertyKeys.PUERTO :
 					datos.Propiedades.Puerto=Convert.ToUInt16(this.textBoxPuerto.Text,10);
 					break;
 
-				case 3 :	//RECUPERAR
+				case PropertyKeys.RECUPERAR :
 					datos.Propiedades.Recuperar=this.checkRecuperar.Checked;
 					break;
 
-				case 4 :	//DCD
+				case PropertyKeys.DCD :
 					datos.Propiedades.DCD=(short)this.comboDCD.SelectedIndex;
 					break;
 
-				case 5 :	//DSR
+				case PropertyKeys.DSR :
 					datos.Propiedades.DSR=(short)this.comboDSR.SelectedIndex;; 
 					break;
 
-				case 6 :	//DATOS
+				case PropertyKeys.DATOS :
 					datos.Propiedades.Datos=this.checkDatos.Checked;
 					break;	 
                     
-				case 7 :	//BAUD RATE
+				case PropertyKeys.STRICTBAUD :
 					datos.Propiedades.StrictBaudRate=this.checkStrickBaudRate.Checked;
 					break;
 			}

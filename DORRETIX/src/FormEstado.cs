@@ -120,10 +120,10 @@ namespace DORRETIX
 		{
 			// Column 0 holds the COM name and columns 1 to 9 the state, so list item i is always
 			// row i.
-			m_estado = new string[coms.Length, 10];
+			m_estado = new string[coms.Length, StatusIndexes.MAX_ESTADOS];
 			for(ushort i = 0; i < coms.Length; i++)
 			{
-				m_estado[i, 0] = coms[i];
+				m_estado[i, StatusIndexes.NUM_COM] = coms[i];
 				listView.Items.Add(coms[i]);
 			}
 		}
@@ -131,7 +131,7 @@ namespace DORRETIX
 		public void CambiarEstado(string[] newState)
 		{
 			// newState needs at least 10 entries, and index 0 is the COM name.
-			int i = BuscarFilaCOM(newState[0]);
+			int i = BuscarFilaCOM(newState[StatusIndexes.NUM_COM]);
 
 			if(i == -1)
 				return;
@@ -143,17 +143,17 @@ namespace DORRETIX
 				// The row is removed and reinserted at the same index so that list item i keeps
 				// matching row i of m_estado.
 				listView.Items[i].Remove();
-				listView.Items.Insert(i, m_estado[i, 0]);
+				listView.Items.Insert(i, m_estado[i, StatusIndexes.NUM_COM]);
 				// A closed row shows just the COM name; any other state gets its detail columns.
-				if(m_estado[i, 1] != "Cerrado")
+				if(m_estado[i, StatusIndexes.ESTADO_COM] != "Cerrado")
 				{
-					listView.Items[i].SubItems.Add(m_estado[i, 2]);
-					listView.Items[i].SubItems.Add(m_estado[i, 3]);
+					listView.Items[i].SubItems.Add(m_estado[i, StatusIndexes.TX]);
+					listView.Items[i].SubItems.Add(m_estado[i, StatusIndexes.RX]);
 					// The spacing lines the values up under the "TR  DR  CD  RTS  CTS" header.
-					listView.Items[i].SubItems.Add(" " + m_estado[i, 4] + "   " +
-						m_estado[i, 5] + "   " + m_estado[i, 6] + "   " +
-						m_estado[i, 7] + "    " + m_estado[i, 8]);
-					listView.Items[i].SubItems.Add(m_estado[i, 9]);
+					listView.Items[i].SubItems.Add(" " + m_estado[i, StatusIndexes.DTR] + "   " +
+						m_estado[i, StatusIndexes.DSR] + "   " + m_estado[i, StatusIndexes.DCD] + "   " +
+						m_estado[i, StatusIndexes.RTS] + "    " + m_estado[i, StatusIndexes.CTS]);
+					listView.Items[i].SubItems.Add(m_estado[i, StatusIndexes.ESTADO_SOCKET]);
 				}
 			}
 		}

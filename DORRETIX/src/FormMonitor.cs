@@ -391,9 +391,9 @@ namespace DORRETIX
 				break;
 			}
 			// Ventana de monitoreo
-			v_filtro = new bool[256];
+			v_filtro = new bool[global.MAX_COM];
 			// All ports start enabled, so every port is shown until a filter is chosen.
-			for(ushort i=0; i<256; i++)		// cargo el filtro con verdaderos
+			for(ushort i=0; i<global.MAX_COM; i++)		// cargo el filtro con verdaderos
 				v_filtro[i] = true;
 			richTextASCII.myClear();
 			richTextHEX.myClear();
@@ -695,7 +695,7 @@ namespace DORRETIX
 		{
 			// Copies all 256 port states, then enables the window again after CrearFormCOMsFiltro
 			// disabled it.
-			for(ushort i =0; i<256; i++)
+			for(ushort i =0; i<global.MAX_COM; i++)
 				v_filtro[i] = e.ComState(i);
 			this.Enabled = true;
 		}

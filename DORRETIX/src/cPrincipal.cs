@@ -32,8 +32,8 @@ namespace DORRETIX
 		private HelpProvider help = new HelpProvider();
 
 		// Conexiones asociadas a los com virtuales
-		private cConexion[] v_conexion = new cConexion[256];
-		private cPropiedades[] v_propiedades = new cPropiedades[256];
+		private cConexion[] v_conexion = new cConexion[global.MAX_COM];
+		private cPropiedades[] v_propiedades = new cPropiedades[global.MAX_COM];
 
 		[STAThread]
 		static void Main()
@@ -101,7 +101,7 @@ namespace DORRETIX
 				{
 					// The file holds 256 records written one after another in port order; a short
 					// or unreadable file stops the loop and leaves the remaining slots null.
-					for(int i = 0; i < 256; i++) v_propiedades[i] = (cPropiedades)b.Deserialize(fs);				
+					for(int i = 0; i < global.MAX_COM; i++) v_propiedades[i] = (cPropiedades)b.Deserialize(fs);				
 				}
 				catch(SerializationException e)
 				{
@@ -117,11 +117,11 @@ namespace DORRETIX
 				}
 				// Any slot a failed or partial read left null gets default settings, so later
 				// loops can read Habilitado on all 256 entries without a null check.
-				for(ushort i = 0; i < 256; i++) if(v_propiedades[i] == null) v_propiedades[i] = new cPropiedades(i);
+				for(ushort i = 0; i < global.MAX_COM; i++) if(v_propiedades[i] == null) v_propiedades[i] = new cPropiedades(i);
 			}
 			else
 			{
-				for(ushort i = 0; i < 256; i++) v_propiedades[i] = new cPropiedades(i);				
+				for(ushort i = 0; i < global.MAX_COM; i++) v_propiedades[i] = new cPropiedades(i);				
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace DORRETIX
 		{
 			// Creation is tried only for ports saved as enabled; CrearConexion then resets the
 			// flag to whether creation really succeeded.
-			for(ushort i = 0; i < 256 ; i++) if(v_propiedades[i].Habilitado == true) CrearConexion(i);
+			for(ushort i = 0; i < global.MAX_COM; i++) if(v_propiedades[i].Habilitado == true) CrearConexion(i);
 		}
 		
 		private void CrearConexion(ushort i_com)
@@ -246,11 +246,11 @@ namespace DORRETIX
 
 		private string[] COMsActivos()
 		{
-			string[] coms = new string[256];
+			string[] coms = new string[global.MAX_COM];
 			ushort j = 0;
 			// Enabled names are collected in port order into a temporary array of 256, then copied
 			// into an array of exactly j entries; with none enabled the result is empty.
-			for(ushort i = 0; i < 256; i++) if(v_propiedades[i].Habilitado == true) coms[j++] = v_propiedades[i].Com;
+			for(ushort i = 0; i < global.MAX_COM; i++) if(v_propiedades[i].Habilitado == true) coms[j++] = v_propiedades[i].Com;
 			string[] activos = new string[j];
 			for(ushort i = 0; i < j; i++) activos[i] = coms[i];
 			return activos;
@@ -339,7 +339,7 @@ namespace DORRETIX
 		private void formConfigurar_OnClosingCOMs(object sender, cComsEventArgs e)
 		{
 			ushort i = 0;
-			for(;i < 256;i++)
+			for(;i < global.MAX_COM;i++)
 			{
 				// ComState(i) is the checkbox state for slot i; only changes against the current
 				// Habilitado value create or delete a port.

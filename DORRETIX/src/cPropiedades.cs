@@ -25,8 +25,8 @@ namespace DORRETIX
 			Habilitado   = false;
 			DirHost      = "127.0.0.1";
 			Puerto       = 1000;
-			DCD          = 0;
-			DSR          = 0;
+			DCD          = PropertyKeys.ON;
+			DSR          = PropertyKeys.ON;
 			Recuperar    = true;
 			Datos        = false;
 			StrictBaudRate = false;
@@ -113,19 +113,19 @@ namespace DORRETIX
 		{
 			switch(i)
 			{
-				case  1: DirHost = p.DirHost;
+				case PropertyKeys.DIRHOST: DirHost = p.DirHost;
 						 break;
-				case  2: Puerto = p.Puerto;
+				case PropertyKeys.PUERTO: Puerto = p.Puerto;
 					     break;
-				case  3: Recuperar = p.Recuperar;
+				case PropertyKeys.RECUPERAR: Recuperar = p.Recuperar;
 						 break;
-				case  4: DCD = p.DCD;
+				case PropertyKeys.DCD: DCD = p.DCD;
 						 break;
-				case  5: DSR = p.DSR;
+				case PropertyKeys.DSR: DSR = p.DSR;
 					     break;
-				case  6: Datos = p.Datos;
+				case PropertyKeys.DATOS: Datos = p.Datos;
 					     break;
-				case  7: StrictBaudRate = p.StrictBaudRate;
+				case PropertyKeys.STRICTBAUD: StrictBaudRate = p.StrictBaudRate;
 					     break;
 			}
 		}
