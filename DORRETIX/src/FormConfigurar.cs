@@ -378,7 +378,7 @@ namespace DORRETIX
 					break;
 			}
 			//Seteo la ruta del archivo a mostrar por el help Provider
-			this.helpProvider1.HelpNamespace = Application.StartupPath+@"\Ayuda\AyudaDorretix.chm";
+			this.helpProvider1.HelpNamespace = Application.StartupPath+global.PATH_AYUDA;
 			//Habilitamos la esta form para usar help Provider
 			this.helpProvider1.SetShowHelp(this,true);
 
@@ -438,11 +438,11 @@ namespace DORRETIX
 				else this.OnPropChanged(PropertyKeys.PUERTO);
 			}
 			catch (FormatException ) 
-			{	MessageBox.Show("Caracter no validos como numero de puerto(1-65536)", "ERROR"); 
+			{	MessageBox.Show(MessageBoxTexts.PUERTO_SIN_CARACTERES, MessageBoxTexts.ERROR); 
 				this.textBoxPuerto.Text=System.Text.RegularExpressions.Regex.Replace(this.textBoxPuerto.Text,"[^0-9]","");
 			}
 			catch (OverflowException ) 
-			{	MessageBox.Show("El puerto debe estar entre 1 y 65535", "ERROR"); 
+			{	MessageBox.Show(MessageBoxTexts.PUERTO_FUERA_DE_RANGO, MessageBoxTexts.ERROR); 
 				this.textBoxPuerto.Text=this.textBoxPuerto.Text.Substring(0,this.textBoxPuerto.Text.Length-1);
 			}
 	

@@ -161,7 +161,7 @@ namespace DORRETIX
 		private void FormEstado_Load(object sender, System.EventArgs e)
 		{
 			// Replaces the design-time path with one relative to the executable.
-			helpProvider1.HelpNamespace = Application.StartupPath + "\\Ayuda\\AyudaDorretix.chm";
+			helpProvider1.HelpNamespace = Application.StartupPath + global.PATH_AYUDA;
 			helpProvider1.SetShowHelp(this, true);
 
 			switch(cClave.Validar())

@@ -402,7 +402,7 @@ namespace DORRETIX
 			richTextHEX.Dock = DockStyle.Top;
 			richTextHEX.Height = richTextASCII.Height;
 
-			helpProvider1.HelpNamespace = Application.StartupPath +@"\Ayuda\AyudaDorretix.chm";
+			helpProvider1.HelpNamespace = Application.StartupPath + global.PATH_AYUDA;
 			helpProvider1.SetShowHelp(this, true);
 
 			// CheckedChanged does not fire for the designer's default values, so the flags are
@@ -418,17 +418,17 @@ namespace DORRETIX
 
 		private void SetColor(string texto)
 		{
-			if(texto.StartsWith("<< "))
+			if(texto.StartsWith(LogMessages.RX))
 			{
 				richTextASCII.SelectionColor = Color.Blue;
 				richTextHEX.SelectionColor = Color.Blue;
 			}
-			else if(texto.StartsWith(">> "))
+			else if(texto.StartsWith(LogMessages.TX))
 			{
 				richTextASCII.SelectionColor = Color.Green;
 				richTextHEX.SelectionColor = Color.Green;
 			}
-			else if(texto.StartsWith("Error: "))
+			else if(texto.StartsWith(LogMessages.ERROR))
 			{
 				richTextASCII.SelectionColor = Color.Red;
 				richTextHEX.SelectionColor = Color.Red;
@@ -463,7 +463,7 @@ namespace DORRETIX
 			string texto_HEX = mensaje;
 				// Only messages starting with "<< " or ">> " are converted byte by byte. Any other
 				// message goes to both buffers unchanged.
-				if(mensaje.StartsWith("<< ") || mensaje.StartsWith(">> "))
+				if(mensaje.StartsWith(LogMessages.RX) || mensaje.StartsWith(LogMessages.TX))
 				{
 					v = mensaje.Substring(0, 3);
 					texto = mensaje.Substring(3, mensaje.Length - 3);
@@ -645,7 +645,7 @@ namespace DORRETIX
 			catch(Exception ex)
 			{
 				// The dialog is not cancelled, so it closes even when writing fails.
-				MessageBox.Show("ERROR" + ex.Message);
+				MessageBox.Show(MessageBoxTexts.ERROR + ex.Message);
 			}
 		}
 

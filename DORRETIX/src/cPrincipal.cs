@@ -53,7 +53,7 @@ namespace DORRETIX
 			DeserializeNow();
 			LanzarConexionesActivas();
 			CrearIconTray();
-			help.HelpNamespace = Application.StartupPath + "\\Ayuda\\AyudaDorretix.chm";
+			help.HelpNamespace = Application.StartupPath + global.PATH_AYUDA;
 		}
 
 		#region ARCHIVO DE CONFIGURACIONES, SERIALIZACION DE DATOS: FUNCIONES GET Y SET
@@ -170,7 +170,7 @@ namespace DORRETIX
 				v_conexion[i_com] = null;
 			}
 			else
-				MessageBox.Show("El puerto virtual " + v_propiedades[i_com].Com + " esta en uso, no puede ser eliminado.", "Atención!");
+				MessageBox.Show(MessageBoxTexts.COM_EN_USO_1 + v_propiedades[i_com].Com + MessageBoxTexts.COM_EN_USO_2, MessageBoxTexts.ATENCION);
 		}
 			
 		#endregion
@@ -204,7 +204,7 @@ namespace DORRETIX
 		private void CrearIconTray()
 		{
 			// Configurar el evento en el systray
-			_notifiIcon.Text = "Dorrevel Com Port Redirector";
+			_notifiIcon.Text = MessageBoxTexts.DORREVEL_COM_PORT_REDIRECTOR;
 			_notifiIcon.DoubleClick += new EventHandler(notifiIcon_DoubleClick);
 
 			// Verificar si toda hay licencia en discoduro y tipo de licencia
@@ -309,7 +309,7 @@ namespace DORRETIX
 			Application.Exit();
 		}
 
-		private void OnAyuda_Click(Object sender, EventArgs e)	{ System.Diagnostics.Process.Start(Application.StartupPath + "\\Ayuda\\AyudaDorretix.chm"); }
+		private void OnAyuda_Click(Object sender, EventArgs e)	{ System.Diagnostics.Process.Start(Application.StartupPath + global.PATH_AYUDA); }
 
 		#endregion
 
