@@ -334,8 +334,8 @@ namespace DORRETIX
 
 			this.checkRecuperar.Checked=prop.Recuperar;
 			
-			this.comboDCD.SelectedIndex=(int)prop.DCD;
-			this.comboDSR.SelectedIndex=(int)prop.DSR;
+			this.comboDCD.SelectedIndex=prop.DCD;
+			this.comboDSR.SelectedIndex=prop.DSR;
 
 			this.checkDatos.Checked=prop.Datos;
 			this.checkStrickBaudRate.Checked=prop.StrictBaudRate;
@@ -572,7 +572,7 @@ namespace DORRETIX
 					break;
 
 				case PropertyKeys.DSR :
-					datos.Propiedades.DSR=(short)this.comboDSR.SelectedIndex;; 
+					datos.Propiedades.DSR=(short)this.comboDSR.SelectedIndex;
 					break;
 
 				case PropertyKeys.DATOS :

@@ -600,7 +600,7 @@ namespace DORRETIX
 		/// </summary>
 		private void menuVerAutoScroll_Click(object sender, System.EventArgs e)
 		{
-			this.checkBoxAutoScroll.Checked = (checkBoxAutoScroll.Checked == true)?false:true;
+			this.checkBoxAutoScroll.Checked = !checkBoxAutoScroll.Checked;
 		}
 
 		private void menuFiltro_Click(object sender, System.EventArgs e)

@@ -52,8 +52,7 @@ namespace DORRETIX
 		/// </summary>
 		public bool ComState  ( ushort indice )
 		{
-			bool estado = com[indice];
-			return ( estado ) ; 
+			return com[indice];
 		}
 
 		#endregion

@@ -80,7 +80,7 @@ namespace DORRETIX
 			{
 				foreach(cPropiedades prop in v_propiedades) b.Serialize(fs, prop);
 			}
-			catch(SerializationException e)
+			catch(SerializationException)
 			{
 				//Error al serializar
 			}
@@ -103,7 +103,7 @@ namespace DORRETIX
 					// or unreadable file stops the loop and leaves the remaining slots null.
 					for(int i = 0; i < global.MAX_COM; i++) v_propiedades[i] = (cPropiedades)b.Deserialize(fs);				
 				}
-				catch(SerializationException e)
+				catch(SerializationException)
 				{
 					//Error al deserializar
 				}
@@ -284,7 +284,7 @@ namespace DORRETIX
 				string[] activos = COMsActivos();
 				// The number after the first three characters of "COMn" gives index n-1, so "COM5"
 				// maps to v_conexion[4].
-				foreach(string com in activos) {string str=com; v_conexion[Convert.ToUInt16(str.Remove(0,3),10) - 1].ActivarEventosEstados(true);}
+				foreach(string com in activos) v_conexion[Convert.ToUInt16(com.Remove(0,3),10) - 1].ActivarEventosEstados(true);
 				formEstado.InicializarMatriz(activos);
 				formEstado.Show();
 			}
@@ -372,7 +372,7 @@ namespace DORRETIX
 			string[] activos = COMsActivos();
 			// State events are switched off for every enabled port before the window reference is
 			// cleared.
-			foreach(string com in activos) {string str=com; v_conexion[Convert.ToUInt16(str.Remove(0,3),10) - 1].ActivarEventosEstados(false);}
+			foreach(string com in activos) v_conexion[Convert.ToUInt16(com.Remove(0,3),10) - 1].ActivarEventosEstados(false);
 			formEstado = null;
 		}
 

@@ -37,15 +37,15 @@ namespace DORRETIX
 		/// </summary>
 		public cPropiedades(SerializationInfo info, StreamingContext ctxt)
 		{
-			s_com      = (string)info.GetString("s_com");
-			s_dirHost  = (string)info.GetString("s_dirHost");
-			i_puerto   = (ushort)info.GetUInt16("i_puerto");
-			b_recuperar = (bool)info.GetBoolean("b_recuperar");
-			i_DSR      = (short)info.GetInt16("i_DSR");
-			i_DCD      = (short)info.GetInt16("i_DCD");
-			b_datos    = (bool)info.GetBoolean("b_datos");
-			b_habilitado = (bool)info.GetBoolean("b_habilitado");
-			b_strictBaud = (bool)info.GetBoolean("b_strictBaud");
+			s_com      = info.GetString("s_com");
+			s_dirHost  = info.GetString("s_dirHost");
+			i_puerto   = info.GetUInt16("i_puerto");
+			b_recuperar = info.GetBoolean("b_recuperar");
+			i_DSR      = info.GetInt16("i_DSR");
+			i_DCD      = info.GetInt16("i_DCD");
+			b_datos    = info.GetBoolean("b_datos");
+			b_habilitado = info.GetBoolean("b_habilitado");
+			b_strictBaud = info.GetBoolean("b_strictBaud");
         }
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
 		{

@@ -83,12 +83,11 @@ namespace DORRETIX
 			int numLinesVisibles = 0;
 			POINT pos;
 
-			// Integer division happens before rounding, so Math.Round has no effect; the visible
-			// line count is truncated.
+			// Integer division: the visible line count is truncated.
 			if(this.Height > 400)
-				numLinesVisibles = Convert.ToInt32(Math.Round(Convert.ToDouble(this.Height / (this.PreferredHeight - 6))));
+				numLinesVisibles = this.Height / (this.PreferredHeight - 6);
 			else
-				numLinesVisibles = Convert.ToInt32(Math.Round(Convert.ToDouble(this.Height / (this.PreferredHeight - 5))));
+				numLinesVisibles = this.Height / (this.PreferredHeight - 5);
 
 			if(this.NumLines >= numLinesVisibles)
 			{
