@@ -36,11 +36,11 @@ namespace DORRETIX
 		{
 			// Index 0 stands for COM1, so com[n] holds the state of port COM(n+1); with MAX_COM at
 			// 256 that runs from COM1 to COM256.
-			for ( ushort ib_a = 0 ; ib_a < DORRETIX.global.MAX_COM ; ib_a++ ) 
+			for ( ushort i = 0 ; i < DORRETIX.global.MAX_COM ; i++ ) 
 			{
 				// The match is on the exact item text, so a list item spelled "com1" or "COM 1"
 				// leaves that port false.
-				com[ib_a] = lista.CheckedItems.Contains("COM"+Convert.ToString((ib_a+1) ,10) ) ;
+				com[i] = lista.CheckedItems.Contains("COM"+Convert.ToString((i+1) ,10) ) ;
 			} //for
 		}
 		#endregion 
