@@ -190,7 +190,7 @@ namespace DORRETIX
 		private int BuscarFilaCOM(string s_com)
 		{
 			for(int i = 0; i < m_estado.GetLength(0); i++)
-				if(m_estado[i, 0] == s_com)
+				if(m_estado[i, StatusIndexes.NUM_COM] == s_com)
 					return i;
 
 			return -1;
