@@ -487,9 +487,6 @@ namespace DORRETIX
 							lock(bloqueo)
 							{
 								buffer_ASCII += temp_fecha + "\t" + temp_com + ":  " + texto_ASCII + "\n";
-							}
-							lock(bloqueo)
-							{
 								buffer_HEX += temp_fecha + "\t" + temp_com + ":  " + texto_HEX + "\n";
 							}
 							texto = v;
@@ -515,9 +512,6 @@ namespace DORRETIX
 				lock(bloqueo)
 				{
 					buffer_ASCII += temp_fecha + "\t" + temp_com + ":  " + texto_ASCII + "\n";
-				}
-				lock(bloqueo)
-				{
 					buffer_HEX += temp_fecha + "\t" + temp_com + ":  " + texto_HEX + "\n";
 				}
 
