@@ -10,7 +10,6 @@ namespace VSPortLib
 {
 	using System;
 	using System.Collections.Generic;
-	using System.IO;
 	using System.Net;
 	using System.Net.Sockets;
 	using System.Threading;
