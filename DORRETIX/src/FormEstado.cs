@@ -199,19 +199,19 @@ namespace DORRETIX
 		//Averigua si el estado ha cambiado
 		private bool Cambiado(int i, string[] s)
 		{
-			if(m_estado[i, 1] != s[1] || m_estado[i, 2] != s[2] || m_estado[i, 3] != s[3] ||
-				m_estado[i, 4] != s[4] || m_estado[i, 5] != s[5] || m_estado[i, 6] != s[6] ||
-				m_estado[i, 7] != s[7] || m_estado[i, 8] != s[8] || m_estado[i, 9] != s[9])
+			if(m_estado[i, StatusIndexes.ESTADO_COM] != s[StatusIndexes.ESTADO_COM] || m_estado[i, StatusIndexes.TX] != s[StatusIndexes.TX] || m_estado[i, StatusIndexes.RX] != s[StatusIndexes.RX] ||
+				m_estado[i, StatusIndexes.DTR] != s[StatusIndexes.DTR] || m_estado[i, StatusIndexes.DSR] != s[StatusIndexes.DSR] || m_estado[i, StatusIndexes.DCD] != s[StatusIndexes.DCD] ||
+				m_estado[i, StatusIndexes.RTS] != s[StatusIndexes.RTS] || m_estado[i, StatusIndexes.CTS] != s[StatusIndexes.CTS] || m_estado[i, StatusIndexes.ESTADO_SOCKET] != s[StatusIndexes.ESTADO_SOCKET])
 			{
-				m_estado[i, 1] = s[1];
-				m_estado[i, 2] = s[2];
-				m_estado[i, 3] = s[3];
-				m_estado[i, 4] = s[4];
-				m_estado[i, 5] = s[5];
-				m_estado[i, 6] = s[6];
-				m_estado[i, 7] = s[7];
-				m_estado[i, 8] = s[8];
-				m_estado[i, 9] = s[9];
+				m_estado[i, StatusIndexes.ESTADO_COM] = s[StatusIndexes.ESTADO_COM];
+				m_estado[i, StatusIndexes.TX] = s[StatusIndexes.TX];
+				m_estado[i, StatusIndexes.RX] = s[StatusIndexes.RX];
+				m_estado[i, StatusIndexes.DTR] = s[StatusIndexes.DTR];
+				m_estado[i, StatusIndexes.DSR] = s[StatusIndexes.DSR];
+				m_estado[i, StatusIndexes.DCD] = s[StatusIndexes.DCD];
+				m_estado[i, StatusIndexes.RTS] = s[StatusIndexes.RTS];
+				m_estado[i, StatusIndexes.CTS] = s[StatusIndexes.CTS];
+				m_estado[i, StatusIndexes.ESTADO_SOCKET] = s[StatusIndexes.ESTADO_SOCKET];
 				return true;
 			}
 			else
