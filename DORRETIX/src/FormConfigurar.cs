@@ -30,7 +30,7 @@ namespace DORRETIX
 		private System.Windows.Forms.Button buttonLicencia;
 		private System.Windows.Forms.Button buttonAyuda;
 		private System.Windows.Forms.HelpProvider helpProvider1;
-		private System.Windows.Forms.CheckBox checkStrickBaudRate;
+		private System.Windows.Forms.CheckBox checkStrictBaudRate;
 
 		/// <summary>
 		/// Required designer variable.
@@ -69,7 +69,7 @@ namespace DORRETIX
 		{
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormConfigurar));
             this.groupBoxCliente = new System.Windows.Forms.GroupBox();
-            this.checkStrickBaudRate = new System.Windows.Forms.CheckBox();
+            this.checkStrictBaudRate = new System.Windows.Forms.CheckBox();
             this.checkDatos = new System.Windows.Forms.CheckBox();
             this.comboDCD = new System.Windows.Forms.ComboBox();
             this.comboDSR = new System.Windows.Forms.ComboBox();
@@ -91,7 +91,7 @@ namespace DORRETIX
             // 
             // groupBoxCliente
             // 
-            this.groupBoxCliente.Controls.Add(this.checkStrickBaudRate);
+            this.groupBoxCliente.Controls.Add(this.checkStrictBaudRate);
             this.groupBoxCliente.Controls.Add(this.checkDatos);
             this.groupBoxCliente.Controls.Add(this.comboDCD);
             this.groupBoxCliente.Controls.Add(this.comboDSR);
@@ -109,16 +109,16 @@ namespace DORRETIX
             this.groupBoxCliente.TabIndex = 28;
             this.groupBoxCliente.TabStop = false;
             // 
-            // checkStrickBaudRate
+            // checkStrictBaudRate
             // 
-            this.checkStrickBaudRate.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            this.checkStrickBaudRate.Location = new System.Drawing.Point(16, 199);
-            this.checkStrickBaudRate.Name = "checkStrickBaudRate";
-            this.helpProvider1.SetShowHelp(this.checkStrickBaudRate, false);
-            this.checkStrickBaudRate.Size = new System.Drawing.Size(232, 16);
-            this.checkStrickBaudRate.TabIndex = 7;
-            this.checkStrickBaudRate.Text = "Baud Rate estricto";
-            this.checkStrickBaudRate.CheckedChanged += new System.EventHandler(this.checkStrickBaudRate_CheckedChanged);
+            this.checkStrictBaudRate.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.checkStrictBaudRate.Location = new System.Drawing.Point(16, 199);
+            this.checkStrictBaudRate.Name = "checkStrictBaudRate";
+            this.helpProvider1.SetShowHelp(this.checkStrictBaudRate, false);
+            this.checkStrictBaudRate.Size = new System.Drawing.Size(232, 16);
+            this.checkStrictBaudRate.TabIndex = 7;
+            this.checkStrictBaudRate.Text = "Baud Rate estricto";
+            this.checkStrictBaudRate.CheckedChanged += new System.EventHandler(this.checkStrictBaudRate_CheckedChanged);
             // 
             // checkDatos
             // 
@@ -338,7 +338,7 @@ namespace DORRETIX
 			this.comboDSR.SelectedIndex=prop.DSR;
 
 			this.checkDatos.Checked=prop.Datos;
-			this.checkStrickBaudRate.Checked=prop.StrictBaudRate;
+			this.checkStrictBaudRate.Checked=prop.StrictBaudRate;
 		}
 
 		/// <summary>
@@ -399,7 +399,7 @@ namespace DORRETIX
 			this.textBoxPuerto.Enabled=valor;
 			this.checkDatos.Enabled=valor;
 			this.checkRecuperar.Enabled=valor;
-			this.checkStrickBaudRate.Enabled=valor;
+			this.checkStrictBaudRate.Enabled=valor;
 			this.comboDCD.Enabled=valor;
 			this.comboDSR.Enabled=valor;
 
@@ -464,7 +464,7 @@ namespace DORRETIX
 		private void checkDatos_CheckedChanged(object sender, System.EventArgs e)
 		{	this.OnPropChanged(PropertyKeys.DATOS);	}
 
-		private void checkStrickBaudRate_CheckedChanged(object sender, System.EventArgs e)
+		private void checkStrictBaudRate_CheckedChanged(object sender, System.EventArgs e)
 		{	this.OnPropChanged(PropertyKeys.STRICTBAUD); }
 
 		private void buttonAgregar_Click(object sender, System.EventArgs e)
@@ -580,7 +580,7 @@ namespace DORRETIX
 					break;	 
                     
 				case PropertyKeys.STRICTBAUD :
-					datos.Propiedades.StrictBaudRate=this.checkStrickBaudRate.Checked;
+					datos.Propiedades.StrictBaudRate=this.checkStrictBaudRate.Checked;
 					break;
 			}
 			
