@@ -32,14 +32,14 @@ namespace DORRETIX.Tests
 			for(ushort i = 0; i < global.MAX_COM; i++)
 				if(Ayudantes.Campo<cPropiedades[]>(principal, "v_propiedades")[i].Habilitado)
 					Ayudantes.Esperar(() => Ayudantes.Campo<cConexion[]>(principal, "v_conexion")[i].DeleteCOM());
-			Ayudantes.Campo<NotifyIcon>(principal, "_notifiIcon").Dispose();
+			Ayudantes.Campo<NotifyIcon>(principal, "_notifyIcon").Dispose();
 			File.Delete(archivo);
 			host.Stop();
 		}
 
 		private void Menu(string texto)
 		{
-			foreach(MenuItem item in Ayudantes.Campo<NotifyIcon>(principal, "_notifiIcon").ContextMenu.MenuItems)
+			foreach(MenuItem item in Ayudantes.Campo<NotifyIcon>(principal, "_notifyIcon").ContextMenu.MenuItems)
 				if(item.Text == texto) item.PerformClick();
 		}
 
@@ -91,7 +91,7 @@ namespace DORRETIX.Tests
 			Assert.True(File.Exists(archivo));
 			Ayudantes.Invocar(principal, "EliminarConexion", (ushort)11);
 			cPrincipal otro = new cPrincipal();
-			Ayudantes.Campo<NotifyIcon>(otro, "_notifiIcon").Dispose();
+			Ayudantes.Campo<NotifyIcon>(otro, "_notifyIcon").Dispose();
 			cPropiedades[] guardadas = Ayudantes.Campo<cPropiedades[]>(otro, "v_propiedades");
 			Assert.True(guardadas[11].Habilitado);
 			Assert.Equal(6553, guardadas[11].Puerto);

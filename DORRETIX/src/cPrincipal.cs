@@ -21,7 +21,7 @@ namespace DORRETIX
 
 
 		// Icono del systray
-		private NotifyIcon _notifiIcon;
+		private NotifyIcon _notifyIcon;
 
 		// Funciones de las ventanas asociadas a cada icono
 		private FormConfigurar formConfigurar;
@@ -179,33 +179,33 @@ namespace DORRETIX
 		
 		public void IconoBloqueado()
 		{
-			_notifiIcon = new NotifyIcon();
-			_notifiIcon.Text = "Iniciando...";
+			_notifyIcon = new NotifyIcon();
+			_notifyIcon.Text = "Iniciando...";
 			if(File.Exists(Application.StartupPath + "\\IconoECPRbloqueado.ico"))
 			{
-				if(_notifiIcon.Icon != null)
-					_notifiIcon.Icon.Dispose();
-				_notifiIcon.Icon = new Icon(Application.StartupPath + "\\IconoECPRbloqueado.ico");
-				_notifiIcon.Visible = true;
+				if(_notifyIcon.Icon != null)
+					_notifyIcon.Icon.Dispose();
+				_notifyIcon.Icon = new Icon(Application.StartupPath + "\\IconoECPRbloqueado.ico");
+				_notifyIcon.Visible = true;
 			}	
 		}
 		
 		private void CrearIconTrayIniciando()
 		{
-			_notifiIcon = new NotifyIcon();
-			_notifiIcon.Text = "Iniciando...";
+			_notifyIcon = new NotifyIcon();
+			_notifyIcon.Text = "Iniciando...";
 			if(File.Exists(Application.StartupPath + "\\IconoECPRinicio.ico"))
 			{
-				_notifiIcon.Icon = new Icon(Application.StartupPath + "\\IconoECPRinicio.ico");
-				_notifiIcon.Visible = true;
+				_notifyIcon.Icon = new Icon(Application.StartupPath + "\\IconoECPRinicio.ico");
+				_notifyIcon.Visible = true;
 			}	
 		}
 
 		private void CrearIconTray()
 		{
 			// Configurar el evento en el systray
-			_notifiIcon.Text = MessageBoxTexts.DORREVEL_COM_PORT_REDIRECTOR;
-			_notifiIcon.DoubleClick += new EventHandler(notifiIcon_DoubleClick);
+			_notifyIcon.Text = MessageBoxTexts.DORREVEL_COM_PORT_REDIRECTOR;
+			_notifyIcon.DoubleClick += new EventHandler(notifyIcon_DoubleClick);
 
 			// Verificar si toda hay licencia en discoduro y tipo de licencia
 			int result = cClave.Validar();
@@ -215,11 +215,11 @@ namespace DORRETIX
 			if(result == -1 || result == 0)
 				if(cClave.IsVencida())
 				{
-					_notifiIcon.Text = "Programa vencido, consiga una licencia";
+					_notifyIcon.Text = "Programa vencido, consiga una licencia";
 					if(File.Exists(Application.StartupPath + "\\IconoDORRETIXBloqueado.ico"))
 					{
-						_notifiIcon.Icon = new Icon(Application.StartupPath + "\\IconoDORRETIXBloqueado.ico");
-						_notifiIcon.Visible = true;
+						_notifyIcon.Icon = new Icon(Application.StartupPath + "\\IconoDORRETIXBloqueado.ico");
+						_notifyIcon.Visible = true;
 					}
 					vencido = true;
 				}
@@ -228,9 +228,9 @@ namespace DORRETIX
 			if(!vencido && File.Exists(Application.StartupPath + "\\IconoDORRETIX.ico"))
 			{
 				// The starting icon is disposed before being replaced so its handle is released.
-				if(_notifiIcon.Icon != null)
-					_notifiIcon.Icon.Dispose();
-				_notifiIcon.Icon = new Icon(Application.StartupPath + "\\IconoDORRETIX.ico");
+				if(_notifyIcon.Icon != null)
+					_notifyIcon.Icon.Dispose();
+				_notifyIcon.Icon = new Icon(Application.StartupPath + "\\IconoDORRETIX.ico");
 			}
 
 			// Asignar el icono y el menu del Tray de iconos
@@ -241,7 +241,7 @@ namespace DORRETIX
 			contextMenu.MenuItems.Add(3,			new MenuItem("Ayuda...", new EventHandler(OnAyuda_Click)));
 			contextMenu.MenuItems.Add(MONITOREAR,	new MenuItem("Monitorear...",    new EventHandler(OnMonitorear_Click)));
 			contextMenu.MenuItems.Add(SALIR,		new MenuItem("Salir",            new EventHandler(OnSalir_Click)));
-			_notifiIcon.ContextMenu = contextMenu;
+			_notifyIcon.ContextMenu = contextMenu;
 		}
 
 		private string[] COMsActivos()
@@ -256,7 +256,7 @@ namespace DORRETIX
 			return activos;
 		}
 
-		private void notifiIcon_DoubleClick(object sender, EventArgs e) {OnConfiguracion_Click(this, e);}
+		private void notifyIcon_DoubleClick(object sender, EventArgs e) {OnConfiguracion_Click(this, e);}
 
 		private void OnConfiguracion_Click(Object sender, EventArgs e)
 		{
@@ -305,7 +305,7 @@ namespace DORRETIX
 
 		private void OnSalir_Click(Object sender, EventArgs e)
 		{
-			_notifiIcon.Visible = false;
+			_notifyIcon.Visible = false;
 			Application.Exit();
 		}
 
