@@ -9,7 +9,7 @@ namespace DORRETIX
     {
 		//Arreglo con todos los estados
 		private string[,] m_estado; 
-		private System.Windows.Forms.ColumnHeader columCOM;
+		private System.Windows.Forms.ColumnHeader columnCOM;
 		private System.Windows.Forms.ColumnHeader columnTD;
 		private System.Windows.Forms.ColumnHeader columnRD;
 		private System.Windows.Forms.ColumnHeader columnEstado;
@@ -42,7 +42,7 @@ namespace DORRETIX
 			System.Resources.ResourceManager resources =
 				new System.Resources.ResourceManager(typeof(FormEstado));
 			this.listView = new System.Windows.Forms.ListView();
-			this.columCOM = new System.Windows.Forms.ColumnHeader();
+			this.columnCOM = new System.Windows.Forms.ColumnHeader();
 			this.columnTD = new System.Windows.Forms.ColumnHeader();
 			this.columnRD = new System.Windows.Forms.ColumnHeader();
 			this.columnCONTROL = new System.Windows.Forms.ColumnHeader();
@@ -53,7 +53,7 @@ namespace DORRETIX
 			// listView
 			// 
 			listView.BackColor = System.Drawing.SystemColors.Window;
-			listView.Columns.Add(this.columCOM);
+			listView.Columns.Add(this.columnCOM);
 			listView.Columns.Add(this.columnTD);
 			listView.Columns.Add(this.columnRD);
 			listView.Columns.Add(this.columnCONTROL);
@@ -70,10 +70,10 @@ namespace DORRETIX
 			listView.TabIndex = 0;
 			listView.View = System.Windows.Forms.View.Details;
 			// 
-			// columCOM
+			// columnCOM
 			// 
-			columCOM.Text = "COM";
-			columCOM.Width = 65;
+			columnCOM.Text = "COM";
+			columnCOM.Width = 65;
 			// 
 			// columnTD
 			// 
