@@ -472,10 +472,9 @@ namespace DORRETIX
 					// ASCIIEncoding turns characters above 127 into '?', so those show as 3F in
 					// hex.
 					ascii.GetBytes(texto, 0, texto.Length, b, 0);
-					texto = v;
 					byte c;
-					texto_ASCII = texto;
-					texto_HEX = texto;
+					texto_ASCII = v;
+					texto_HEX = v;
 					int i_maxcaract = 1;
 					for(int i = 0; i < b.Length; i++)
 					{
@@ -489,9 +488,8 @@ namespace DORRETIX
 								buffer_ASCII += temp_fecha + "\t" + temp_com + ":  " + texto_ASCII + "\n";
 								buffer_HEX += temp_fecha + "\t" + temp_com + ":  " + texto_HEX + "\n";
 							}
-							texto = v;
-							texto_ASCII = texto;
-							texto_HEX = texto;
+							texto_ASCII = v;
+							texto_HEX = v;
 							i_maxcaract++;
 						}
 						// Two uppercase hex digits per byte with no separator: 0x0a gives "0A".
