@@ -433,7 +433,7 @@ namespace DORRETIX
 		{	
 			try
 			{
-				uint puerto=Convert.ToUInt16(this.textBoxPuerto.Text,10);
+				ushort puerto=Convert.ToUInt16(this.textBoxPuerto.Text,10);
 				if(puerto==0) MessageBox.Show(MessageBoxTexts.PUERTO_FUERA_DE_RANGO, MessageBoxTexts.ERROR);
 				else this.OnPropChanged(PropertyKeys.PUERTO);
 			}
