@@ -5,7 +5,7 @@
 // the environment variable VSPORT_BASE (20000 when unset) plus n: the first client that connects
 // is the serial application opening the port, what it sends is what the application writes, what
 // the program writes goes to it, and its disconnect closes the port. Line notifications that a
-// socket can't carry are raised by the Raise... calls, for tests only.
+// socket can't carry are not raised, except RTS by RaiseOnRTS, for tests only.
 namespace VSPortLib
 {
 	using System;
@@ -37,6 +37,8 @@ namespace VSPortLib
 
 		public bool Dsr, Dcd, Cts, StrictBaudrate;
 
+		// A socket carries no line notifications: most of these events are never raised.
+#pragma warning disable 0067
 		public event _IVSPortAxEvents_OnRxCharEventHandler OnRxChar;
 		public event _IVSPortAxEvents_OnDTREventHandler OnDTR;
 		public event _IVSPortAxEvents_OnRTSEventHandler OnRTS;
@@ -47,6 +49,7 @@ namespace VSPortLib
 		public event _IVSPortAxEvents_OnHandflowEventHandler OnHandflow;
 		public event _IVSPortAxEvents_OnBaudRateEventHandler OnBaudRate;
 		public event _IVSPortAxEvents_OnBreakEventHandler OnBreak;
+#pragma warning restore 0067
 
 		private static int PuertoBase
 		{
@@ -132,15 +135,7 @@ namespace VSPortLib
 		public bool SetCTS(bool Cts) { this.Cts = Cts; return true; }
 		public bool SetStrictBaudrate(bool StrictBaudrate) { this.StrictBaudrate = StrictBaudrate; return true; }
 
-		public void RaiseOnDTR(bool Dtr) { if(OnDTR != null) OnDTR(Dtr); }
 		public void RaiseOnRTS(bool Rts) { if(OnRTS != null) OnRTS(Rts); }
-		public void RaiseOnRING() { if(OnRING != null) OnRING(); }
-		public void RaiseOnTimeouts(int ReadIntervalTimeout, int ReadTotalTimeoutMultiplier, int ReadTotalTimeoutConstant, int WriteTotalTimeoutMultiplier, int WriteTotalTimeoutConstant)
-		{ if(OnTimeouts != null) OnTimeouts(ReadIntervalTimeout, ReadTotalTimeoutMultiplier, ReadTotalTimeoutConstant, WriteTotalTimeoutMultiplier, WriteTotalTimeoutConstant); }
-		public void RaiseOnLineControl(int StopBits, int Parity, int WordLength) { if(OnLineControl != null) OnLineControl(StopBits, Parity, WordLength); }
-		public void RaiseOnHandflow(int ControlHandShake, int FlowReplace, int XOnLimit, int XOffLimit) { if(OnHandflow != null) OnHandflow(ControlHandShake, FlowReplace, XOnLimit, XOffLimit); }
-		public void RaiseOnBaudRate(int Baudrate) { if(OnBaudRate != null) OnBaudRate(Baudrate); }
-		public void RaiseOnBreak(bool bBreak) { if(OnBreak != null) OnBreak(bBreak); }
 
 		// Accepts the application; a client that connects while the port is open is turned away.
 		private void Escuchar(object escucha)
